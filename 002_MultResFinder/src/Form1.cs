@@ -145,9 +145,15 @@ namespace MultResFinder
             return cfg;
         }
 
+        /// <summary>
+        /// The number in the field of that name, in the current culture. A text that does not parse
+        /// throws an ArgumentException that names the field.
+        /// </summary>
         private double num(string name)
         {
-            return Convert.ToDouble(Controls[name].Text);
+            double v;
+            if (!double.TryParse(Controls[name].Text, out v)) throw new ArgumentException("", name);
+            return v;
         }
 
         /// <summary>
@@ -172,28 +178,52 @@ namespace MultResFinder
         /// </summary>
         public void suchen()
         {
+            CCableDat feeder, balun, kabel;
+            double ldmin, ldmax, dld, lfmin, lfmax, dlf, dd, ocf, vpmax, vpbis, swrmax;
+            int nmin;
+            List<int> bands = new List<int>();
+            double[] f = new double[12];
+            // Every field is read before anything changes; the first bad one is named and focused.
+            try
+            {
+                ldmin = num("ldmin");
+                ldmax = num("ldmax");
+                dld = num("dld");
+                if (!(dld > 0)) throw new ArgumentException("", "dld");
+                dd = num("dd");
+                lfmin = num("lfmin");
+                lfmax = num("lfmax");
+                dlf = num("dlf");
+                if (!(dlf > 0)) throw new ArgumentException("", "dlf");
+                vpmax = num("vpmax");
+                vpbis = num("vpbis");
+                swrmax = num("swrmax");
+                ocf = num("ocf");
+                if (!int.TryParse(Controls["nmin"].Text, out nmin)) throw new ArgumentException("", "nmin");
+                feeder = getCable("Feeder", "_f");
+                balun = getCable("Balun", "_b");
+                kabel = getCable("Kabel", "_c");
+                for (int i = 1; i <= 11; i++)
+                    if (((CheckBox)Controls["cb" + i]).Checked)
+                    {
+                        bands.Add(i);
+                        f[i] = num("F" + i);
+                    }
+            }
+            catch (ArgumentException ex)
+            {
+                MessageBox.Show("Ungültiger Wert im Feld " + ex.ParamName + "!");
+                Controls[ex.ParamName].Focus();
+                return;
+            }
             mrf = new CMultResFinder();
-            CCableDat feeder = getCable("Feeder", "_f");
-            CCableDat balun = getCable("Balun", "_b");
-            CCableDat kabel = getCable("Kabel", "_c");
             mrf.Feeders.Add(feeder);
             mrf.Feeders.Add(balun);
             mrf.Feeders.Add(kabel);
-            double ldmax = num("ldmax"), dld = num("dld"), lfmin = num("lfmin"), lfmax = num("lfmax"), dlf = num("dlf");
-            double dd = num("dd"), ocf = num("ocf"), vpmax = num("vpmax"), vpbis = num("vpbis"), swrmax = num("swrmax");
-            int nmin = Convert.ToInt32(Controls["nmin"].Text);
-            List<int> bands = new List<int>();
-            double[] f = new double[12];
-            for (int i = 1; i <= 11; i++)
-                if (((CheckBox)Controls["cb" + i]).Checked)
-                {
-                    bands.Add(i);
-                    f[i] = num("F" + i);
-                }
             double[] ra = new double[12];
             double[] xa = new double[12];
 
-            for (double ld = num("ldmin"); ld <= ldmax; ld += dld)
+            for (double ld = ldmin; ld <= ldmax; ld += dld)
             {
                 foreach (int i in bands)
                 {
