@@ -222,6 +222,7 @@ public class DipolCalculatorTests
         Assert.Equal(-489.6 + (-317.0 + 489.6) * 0.01 / 0.035, CDipol.getXs(), 6);
         CDipol.setZant(300, 20, 0.625, 1.5);
         Assert.Equal(2 * (112.4 + (66.76 - 112.4) * 0.01 / 0.035), CDipol.getRs(), 6);
+        Assert.False(CDipol.setZant(300, 10, 4.2, 1.5)); // past the table's folds up to 4.05
     }
 
     [Fact]

@@ -88,7 +88,7 @@ namespace DipolCalculator
                     else if (lba >3.05 & lba <=3.55) lba -=2.5;
                     else if (lba >3.55 & lba <=4.05) lba -=3;
                     // Above 4.05 nothing is folded, so the lookup below runs out of the table
-                    // range; the false flag is reset by the v = true that follows.
+                    // range and the result is flagged false.
                     if (lba>4.05) v = false;
 
                     // If no interval contains lba (e.g. 0.38..0.40 or 1.05..1.05+), i stays 0 and
@@ -113,7 +113,6 @@ namespace DipolCalculator
                     z2 = dip[i + 1, 2];
                     a2 = (z2 - z1) / y;
                     xs = a2 * x + z1;
-                    v = true;
                 }
                 else
                 {

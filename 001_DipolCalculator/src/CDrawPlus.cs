@@ -173,6 +173,18 @@ namespace DipolCalculator
             y2 = t;
         }
 
+        /// <summary>
+        /// Draws a label in Arial of size fs, then releases its font and brush.
+        /// </summary>
+        private static void drawLabel(Graphics g, string s, Color c, int x, int y)
+        {
+            Font fn = new Font("Arial", fs);
+            SolidBrush br = new SolidBrush(c);
+            g.DrawString(s, fn, br, x, y);
+            br.Dispose();
+            fn.Dispose();
+        }
+
         // Symbols for drawing
         private static void drawHKo(Graphics g,Pen p,int x,int y,int d)
         {
@@ -257,11 +269,12 @@ namespace DipolCalculator
             g.FillRectangle(sb, x1 - 1, y1 - 1, 3, 3);
 
             // The centre square in clrClick marks the point used to pick the symbol.
+            sb.Dispose();
             sb = new SolidBrush(clrClick);
             transPoint(0, 0);
             g.FillRectangle(sb, x1 - 1, y1 - 1, 3, 3);
             transPoint(0, 20);
-            g.DrawString(getBs("R"), new Font("Arial", fs), new SolidBrush(Color.Black), x1-10, y1-7);
+            drawLabel(g, getBs("R"), Color.Black, x1-10, y1-7);
             sb.Dispose();
             p.Dispose();
         }
@@ -292,15 +305,16 @@ namespace DipolCalculator
             transPoint(20+dx, 0);
             g.FillRectangle(sb, x1 - 1, y1 - 1, 3, 3);
          
+            sb.Dispose();
             sb = new SolidBrush(clrClick);
             transPoint(0, 0);           
             g.FillRectangle(sb, x1 - 1, y1 - 1, 3, 3);
             transPoint(20+dx,20);
             // val4 "red" is the only value that makes the label red.
             if (val4 == "red")
-                g.DrawString(getBs("C"), new Font("Arial", fs), new SolidBrush(Color.Red), x1 - 10, y1 - 7);
+                drawLabel(g, getBs("C"), Color.Red, x1 - 10, y1 - 7);
             else
-                g.DrawString(getBs("C"), new Font("Arial", fs), new SolidBrush(Color.Black), x1 - 10, y1 - 7);  
+                drawLabel(g, getBs("C"), Color.Black, x1 - 10, y1 - 7);  
             sb.Dispose();
             p.Dispose();
         }
@@ -329,14 +343,15 @@ namespace DipolCalculator
             transPoint(40, dy);
             g.FillRectangle(sb, x1 - 1, y1 - 1, 3, 3);
 
+            sb.Dispose();
             sb = new SolidBrush(clrClick);
             transPoint(0, 0);
             g.FillRectangle(sb, x1 - 1, y1 - 1, 3, 3);
            
             transPoint(0, 20+dy);
-            g.DrawString(getBs("L"), new Font("Arial", fs), new SolidBrush(Color.Black), x1 - 10, y1 - 7);
+            drawLabel(g, getBs("L"), Color.Black, x1 - 10, y1 - 7);
             // val4 is drawn 30 pixels left of the name label, so the two texts sit side by side.
-            g.DrawString(val4, new Font("Arial", fs), new SolidBrush(Color.Black), x1 - 40, y1 - 7);
+            drawLabel(g, val4, Color.Black, x1 - 40, y1 - 7);
             sb.Dispose();
             p.Dispose();
         }
@@ -372,12 +387,13 @@ namespace DipolCalculator
             transPoint(-50, -12);
             g.FillRectangle(sb, x1 - 1, y1 - 1, 3, 3);
 
+            sb.Dispose();
             sb = new SolidBrush(clrClick);
             transPoint(0, 0);
             g.FillRectangle(sb, x1 - 1, y1 - 1, 3, 3);
 
             transPoint(0, 20);
-            g.DrawString(getBs("L"), new Font("Arial", fs), new SolidBrush(Color.Black), x1 - 7, y1 - 7);
+            drawLabel(g, getBs("L"), Color.Black, x1 - 7, y1 - 7);
 
             sb.Dispose();
             p.Dispose();
@@ -419,12 +435,13 @@ namespace DipolCalculator
             transPoint(-50, -12);
             g.FillRectangle(sb, x1 - 1, y1 - 1, 3, 3);
 
+            sb.Dispose();
             sb = new SolidBrush(clrClick);
             transPoint(0, 0);
             g.FillRectangle(sb, x1 - 1, y1 - 1, 3, 3);
 
             transPoint(0, 20);
-            g.DrawString(getBs("L"), new Font("Arial", fs), new SolidBrush(Color.Black), x1 - 7, y1 - 7);
+            drawLabel(g, getBs("L"), Color.Black, x1 - 7, y1 - 7);
             sb.Dispose();
             p.Dispose();
         }
@@ -482,7 +499,7 @@ namespace DipolCalculator
             transPoint(-30, -30);
             g.FillRectangle(sb, x1 - 1, y1 - 1, 3, 3);
             transPoint(-15, -40);
-            g.DrawString(getBs("U"), new Font("Arial", fs), new SolidBrush(Color.Black), x1 - 7, y1 - 7);
+            drawLabel(g, getBs("U"), Color.Black, x1 - 7, y1 - 7);
 
             transLine(-30, 0, 30, 0);
             // The dash style is set only after the windings and leads are drawn, so only the core
@@ -490,6 +507,7 @@ namespace DipolCalculator
             p.DashStyle = DashStyle.Dash;
             g.DrawLine(p, x1, y1, x2, y2);
 
+            sb.Dispose();
             sb = new SolidBrush(clrClick);
             transPoint(0, 0);
             g.FillRectangle(sb, x1 - 1, y1 - 1, 3, 3);
@@ -557,9 +575,9 @@ namespace DipolCalculator
             transPoint(-15, -60);
             // An empty val4 falls back to the generated label. Any other text replaces it.
             if (val4=="")
-                g.DrawString(getBs("U"), new Font("Arial", fs), new SolidBrush(Color.Black), x1 - 7, y1 - 7);
+                drawLabel(g, getBs("U"), Color.Black, x1 - 7, y1 - 7);
             else
-                g.DrawString(val4, new Font("Arial", fs), new SolidBrush(Color.Black), x1 - 7, y1 - 7);
+                drawLabel(g, val4, Color.Black, x1 - 7, y1 - 7);
 
             p.DashStyle = DashStyle.Dash;
 
@@ -569,6 +587,7 @@ namespace DipolCalculator
             transLine(-30, 25, 30, 25);
             g.DrawLine(p, x1, y1, x2, y2);
 
+            sb.Dispose();
             sb = new SolidBrush(clrClick);
             transPoint(0, 0);
             g.FillRectangle(sb, x1 - 1, y1 - 1, 3, 3);
@@ -605,12 +624,13 @@ namespace DipolCalculator
             p.DashStyle = DashStyle.Dash;
             g.DrawLine(p, x1, y1, x2, y2);
 
+            sb.Dispose();
             sb = new SolidBrush(clrClick);
             transPoint(0, 0);
             g.FillRectangle(sb, x1 - 1, y1 - 1, 3, 3);
 
             transPoint(0, 20);
-            g.DrawString(getBs("K"), new Font("Arial", fs), new SolidBrush(Color.Black), x1 - 7, y1 - 7);
+            drawLabel(g, getBs("K"), Color.Black, x1 - 7, y1 - 7);
             sb.Dispose();
             p.Dispose();
         }
@@ -654,15 +674,16 @@ namespace DipolCalculator
             transPoint(60, -20);
             g.FillRectangle(sb, x1 - 1, y1 - 1, 3, 3);
            
+            sb.Dispose();
             sb = new SolidBrush(clrClick);
             transPoint(0, 0);
             g.FillRectangle(sb, x1 - 1, y1 - 1, 3, 3);
 
             transPoint(0, 20);
             if (val4 == "")
-                g.DrawString(getBs("K"), new Font("Arial", fs), new SolidBrush(Color.Black), x1 - 7, y1 - 7);
+                drawLabel(g, getBs("K"), Color.Black, x1 - 7, y1 - 7);
             else
-                g.DrawString(val4, new Font("Arial", fs), new SolidBrush(Color.Black), x1 - 7, y1 - 7);
+                drawLabel(g, val4, Color.Black, x1 - 7, y1 - 7);
             sb.Dispose();
             p.Dispose();          
         }
@@ -718,15 +739,16 @@ namespace DipolCalculator
             g.DrawLine(p, x1, y1, x2, y2);
 
 
+            sb.Dispose();
             sb = new SolidBrush(clrClick);
             transPoint(0, 0);
             g.FillRectangle(sb, x1 - 1, y1 - 1, 3, 3);
 
             transPoint(0, 20);
             if (val4 == "")
-                g.DrawString(getBs("K"), new Font("Arial", fs), new SolidBrush(Color.Black), x1 - 7, y1 - 7);
+                drawLabel(g, getBs("K"), Color.Black, x1 - 7, y1 - 7);
             else
-                g.DrawString(val4, new Font("Arial", fs), new SolidBrush(Color.Black), x1 - 7, y1 - 7);
+                drawLabel(g, val4, Color.Black, x1 - 7, y1 - 7);
             sb.Dispose();
             p.Dispose();
         }
@@ -758,12 +780,13 @@ namespace DipolCalculator
             transPoint(0, 40);
             g.FillRectangle(sb, x1 - 1, y1 - 1, 3, 3);
 
+            sb.Dispose();
             sb = new SolidBrush(clrClick);
             transPoint(0, 0);
             g.FillRectangle(sb, x1 - 1, y1 - 1, 3, 3);
 
             transPoint(17, 12);
-            g.DrawString(getBs("RG"), new Font("Arial", fs), new SolidBrush(Color.Black), x1 - 5, y1 - 5);
+            drawLabel(g, getBs("RG"), Color.Black, x1 - 5, y1 - 5);
 
             sb.Dispose();
             p.Dispose();
@@ -795,12 +818,13 @@ namespace DipolCalculator
             transPoint(0, -40);
             g.FillRectangle(sb, x1 - 1, y1 - 1, 3, 3);
 
+            sb.Dispose();
             sb = new SolidBrush(clrClick);
             transPoint(0, 0);
             g.FillRectangle(sb, x1 - 1, y1 - 1, 3, 3);
 
             transPoint(17, 12);
-            g.DrawString(getBs("ZA"), new Font("Arial", fs), new SolidBrush(Color.Black), x1 - 5, y1 - 5);
+            drawLabel(g, getBs("ZA"), Color.Black, x1 - 5, y1 - 5);
 
             sb.Dispose();
             p.Dispose();
@@ -837,12 +861,13 @@ namespace DipolCalculator
             transPoint(0, -40);
             g.FillRectangle(sb, x1 - 1, y1 - 1, 3, 3);
 
+            sb.Dispose();
             sb = new SolidBrush(clrClick);
             transPoint(0, 0);
             g.FillRectangle(sb, x1 - 1, y1 - 1, 3, 3);
 
             transPoint(17, 12);
-            g.DrawString(getBs("DIP"), new Font("Arial", fs), new SolidBrush(Color.Black), x1+10,y1-10);
+            drawLabel(g, getBs("DIP"), Color.Black, x1+10,y1-10);
 
             sb.Dispose();
             pg.Dispose();
@@ -873,12 +898,13 @@ namespace DipolCalculator
             transPoint(40, 0);
             g.FillRectangle(sb, x1 - 1, y1 - 1, 3, 3);
 
+            sb.Dispose();
             sb = new SolidBrush(clrClick);
             transPoint(0, 0);
             g.FillRectangle(sb, x1 - 1, y1 - 1, 3, 3);
 
             transPoint(17, 12);
-            g.DrawString(getBs("VM"), new Font("Arial", fs), new SolidBrush(Color.Black), x1 - 5, y1 - 5);
+            drawLabel(g, getBs("VM"), Color.Black, x1 - 5, y1 - 5);
 
             sb.Dispose();
             p.Dispose();
@@ -959,11 +985,13 @@ namespace DipolCalculator
             Brush sb = new SolidBrush(Color.LightYellow);
             if (nr > 0 & nr <= 4)
             {              
+                sb.Dispose();
                 sb = new SolidBrush(Color.LightYellow);
                 g.FillRectangle(sb, nr * 200, 20, 200, 220);
                 
             }
 
+            sb.Dispose();
             sb = new SolidBrush(Color.LightBlue);
             Pen p = new Pen(sb);
             // The dividers sit at xx1 plus 0, 200, 400 and 600, which is x 200 to 800 by default.

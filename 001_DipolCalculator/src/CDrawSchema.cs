@@ -69,6 +69,8 @@ namespace DipolCalculator
 			g.DrawString ("Ra+jXa", fn, br, 510, 130);
 			g.DrawString ("SWR", fn, br, 25, 130);
 			g.DrawString ("Re+jXe", fn, br, 150, 130);
+			fn.Dispose();
+			br.Dispose();
 		} // end drawCommon
 
 		private static void drawTuner (CTunerDat ctd) // Draw Tuner
@@ -110,6 +112,8 @@ namespace DipolCalculator
 				dwh(60,150,40);
 				dwh(60,170,120);
 			} // end Tuner gebridged
+			fn.Dispose();
+			br.Dispose();
 		} // end drawTuner
 
 		#region Koaxialkabel
@@ -129,6 +133,8 @@ namespace DipolCalculator
 			// becomes "1.2dB/100m(10Mc)".
 			double db = cfd.getDBm(10)*100;
 			g.DrawString(db.ToString("#0.0#")+"dB/100m(10Mc)",fn,br,x0+10,y+24);
+			fn.Dispose();
+			br.Dispose();
 		} // end drawFeederLabels
 		
 
@@ -144,6 +150,8 @@ namespace DipolCalculator
 			dwv (370, 100, 120);
 			string txt = ant.lF+"m";
 			g.DrawString(txt,fn,br,420,90);
+			fn.Dispose();
+			br.Dispose();
 		} // end Feeder
 		#endregion
 		#region Balun
@@ -156,6 +164,8 @@ namespace DipolCalculator
 			txt = txt+" ("+cbd.Name+")";
 			g.DrawString(txt,fn,br,x0+40,y0);
 			g.DrawString("Zw = "+cbd.Zw.ToString()+"Ω   "+len,fn,br,x0+40,y);
+			fn.Dispose();
+			br.Dispose();
 		} // end drawBalunLabels
 
 		/// <summary>
@@ -189,6 +199,8 @@ namespace DipolCalculator
 				dwh (270, 370, 40);
 				dwh (270, 370, 120);
 			} // end kein Balun
+			fn.Dispose();
+			br.Dispose();
 		} // end drawBalun
 		#endregion
 		#region Ants
@@ -217,6 +229,8 @@ namespace DipolCalculator
 				dwh(150,270,40);
 				dwh(170,270,120);
 			} // end kein Balun
+			fn.Dispose();
+			br.Dispose();
 		} // end drawAK
 		#endregion
 		#endregion
@@ -254,6 +268,8 @@ namespace DipolCalculator
 			drawBalun(cb);
 			drawFeeder (cf);
 			drawAK (ca);
+			fn.Dispose();
+			br.Dispose();
 		} // end drawCircuit
 
 		private static Graphics g = null;

@@ -20,8 +20,14 @@ namespace DipolCalculator
 
             FileStream fs = new FileStream(pfad, FileMode.Create, FileAccess.Write, FileShare.None);
             BinaryFormatter formatter = new BinaryFormatter();
-            formatter.Serialize(fs, o);
-            fs.Close();
+            try
+            {
+                formatter.Serialize(fs, o);
+            }
+            finally
+            {
+                fs.Close();
+            }
         }
         /// <summary>
         /// Static function to deserialize an object o
@@ -33,8 +39,15 @@ namespace DipolCalculator
         {
             FileStream fs = new FileStream(pfad, FileMode.Open, FileAccess.Read, FileShare.Read);
             BinaryFormatter formatter = new BinaryFormatter();
-            Object o = formatter.Deserialize(fs);
-            fs.Close();
+            Object o;
+            try
+            {
+                o = formatter.Deserialize(fs);
+            }
+            finally
+            {
+                fs.Close();
+            }
             return o;
         }
     }

@@ -16,8 +16,14 @@ namespace MultResFinder
         {
             FileStream fs = new FileStream(pfad, FileMode.Create, FileAccess.Write, FileShare.None);
             BinaryFormatter bf = new BinaryFormatter();
-            bf.Serialize(fs, o);
-            fs.Close();
+            try
+            {
+                bf.Serialize(fs, o);
+            }
+            finally
+            {
+                fs.Close();
+            }
         }
 
         public static Object loadObject(string pfad)
