@@ -176,126 +176,126 @@ namespace DipolCalculator
             double df;
             // Points more than 1000 away from f are never chosen.
             double dfmin = 1000.0;
-            double ostal = 0.0;
-            double fnd = 0.0;
-            double nds = 0.0;
+            double fNearest = 0.0;
+            double fPoint = 0.0;
+            double dBNearest = 0.0;
 
-            fnd = F1;
+            fPoint = F1;
             // Frequencies of zero or below are treated as unset and skipped.
-            if (fnd > 0.0)
+            if (fPoint > 0.0)
             {
-                df = Math.Abs(f - fnd);
+                df = Math.Abs(f - fPoint);
                 // Strict less-than: on equal distance the earlier point wins, e.g. F1 = 100 and F2
                 // = 200 with f = 150 pick F1.
                 if (df < dfmin)
                 {
                     dfmin = df;
-                    ostal = fnd;
-                    nds = dB1;
+                    fNearest = fPoint;
+                    dBNearest = dB1;
                 }
             }
-            fnd = F2;
-            if (fnd > 0.0)
+            fPoint = F2;
+            if (fPoint > 0.0)
             {
-                df = Math.Abs(f - fnd);
+                df = Math.Abs(f - fPoint);
                 if (df < dfmin)
                 {
                     dfmin = df;
-                    ostal = fnd;
-                    nds = dB2;
+                    fNearest = fPoint;
+                    dBNearest = dB2;
                 }
             }
-            fnd = F3;
-            if (fnd > 0.0)
+            fPoint = F3;
+            if (fPoint > 0.0)
             {
-                df = Math.Abs(f - fnd);
+                df = Math.Abs(f - fPoint);
                 if (df < dfmin)
                 {
                     dfmin = df;
-                    ostal = fnd;
-                    nds = dB3;
+                    fNearest = fPoint;
+                    dBNearest = dB3;
                 }
             }
-            fnd = F4;
-            if (fnd > 0.0)
+            fPoint = F4;
+            if (fPoint > 0.0)
             {
-                df = Math.Abs(f - fnd);
+                df = Math.Abs(f - fPoint);
                 if (df < dfmin)
                 {
                     dfmin = df;
-                    ostal = fnd;
-                    nds = dB4;
+                    fNearest = fPoint;
+                    dBNearest = dB4;
                 }
             }
-            fnd = F5;
-            if (fnd > 0.0)
+            fPoint = F5;
+            if (fPoint > 0.0)
             {
-                df = Math.Abs(f - fnd);
+                df = Math.Abs(f - fPoint);
                 if (df < dfmin)
                 {
                     dfmin = df;
-                    ostal = fnd;
-                    nds = dB5;
+                    fNearest = fPoint;
+                    dBNearest = dB5;
                 }
             }
-            fnd = F6;
-            if (fnd > 0.0)
+            fPoint = F6;
+            if (fPoint > 0.0)
             {
-                df = Math.Abs(f - fnd);
+                df = Math.Abs(f - fPoint);
                 if (df < dfmin)
                 {
                     dfmin = df;
-                    ostal = fnd;
-                    nds = dB6;
+                    fNearest = fPoint;
+                    dBNearest = dB6;
                 }
             }
-            fnd = F7;
-            if (fnd > 0.0)
+            fPoint = F7;
+            if (fPoint > 0.0)
             {
-                df = Math.Abs(f - fnd);
+                df = Math.Abs(f - fPoint);
                 if (df < dfmin)
                 {
                     dfmin = df;
-                    ostal = fnd;
-                    nds = dB7;
+                    fNearest = fPoint;
+                    dBNearest = dB7;
                 }
             }
-            fnd = F8;
-            if (fnd > 0.0)
+            fPoint = F8;
+            if (fPoint > 0.0)
             {
-                df = Math.Abs(f - fnd);
+                df = Math.Abs(f - fPoint);
                 if (df < dfmin)
                 {
                     dfmin = df;
-                    ostal = fnd;
-                    nds = dB8;
+                    fNearest = fPoint;
+                    dBNearest = dB8;
                 }
             }
-            fnd = F9;
-            if (fnd > 0.0)
+            fPoint = F9;
+            if (fPoint > 0.0)
             {
-                df = Math.Abs(f - fnd);
+                df = Math.Abs(f - fPoint);
                 if (df < dfmin)
                 {
                     dfmin = df;
-                    ostal = fnd;
-                    nds = dB9;
+                    fNearest = fPoint;
+                    dBNearest = dB9;
                 }
             }
-            fnd = F10;
-            if (fnd > 0.0)
+            fPoint = F10;
+            if (fPoint > 0.0)
             {
-                df = Math.Abs(f - fnd);
+                df = Math.Abs(f - fPoint);
                 if (df < dfmin)
                 {
                     dfmin = df;
-                    ostal = fnd;
-                    nds = dB10;
+                    fNearest = fPoint;
+                    dBNearest = dB10;
                 }
             }
             // Example: dB3 = 6 at F3 = 100 and f = 400 give 6 * sqrt(4) / 100 = 0.12. If no point
-            // qualified, ostal stays 0 and the result is 0 * infinity, which is NaN.
-            return nds * Math.Sqrt(f / ostal) / 100.0;
+            // qualified, fNearest stays 0 and the result is 0 * infinity, which is NaN.
+            return dBNearest * Math.Sqrt(f / fNearest) / 100.0;
         }
            
         private string comment;

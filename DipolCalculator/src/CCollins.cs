@@ -33,13 +33,13 @@ namespace DipolCalculator
             double qc = -1 / c1 / ow; double qcs = -1 / c2 / ow;
             double qx = ow * l;
             // The load's reactance and resistance, scaled to match the reactances above.
-            double qrs = _xe / 1000; double qgs = _re / 1000;
+            double qxs = _xe / 1000; double qws = _re / 1000;
             // This and the next lines put the load in parallel with C2 by dividing (jXc2 * Z) by
             // (Z + jXc2) in real arithmetic: qz/qn form the numerator, qm/qo the denominator.
-            double qz = -qcs * qrs;
-            double qn = qcs * qgs;
-            double qm = qgs;
-            double qo = qrs + qcs;
+            double qz = -qcs * qxs;
+            double qn = qcs * qws;
+            double qm = qws;
+            double qo = qxs + qcs;
             double qp = qm * qm + qo * qo;
             double qrl = (qz * qm + qn * qo) / qp;
             double qi = (qn * qm - qz * qo) / qp;
@@ -96,10 +96,10 @@ namespace DipolCalculator
             double c2Max = ctd.C2max;
             double coilQ = ctd.QL;
 
-            // swv holds the best reflection factor found, not an SWR yet. It starts at 1, so only
-            // a setting that reflects less than everything is kept. qmin only holds the current
+            // qmin holds the best reflection factor found, not an SWR yet. It starts at 1, so only
+            // a setting that reflects less than everything is kept. rfe only holds the current
             // value.
-            double qmin = 1; double swv = 1; double qc1 = 0; double ql = 0; double qc2 = 0;
+            double rfe = 1; double qmin = 1; double qc1 = 0; double ql = 0; double qc2 = 0;
 
             for (double tl = lMin; tl <= lMax; tl += lStep)
             {
@@ -107,12 +107,12 @@ namespace DipolCalculator
                 {
                     for (double tc2 = c2Min; tc2 <= c2Max; tc2 += c2Step)
                     {
-                        qmin = getRFE(f, tl, tc1, tc2, coilQ, rg, xg, re, xe);
+                        rfe = getRFE(f, tl, tc1, tc2, coilQ, rg, xg, re, xe);
                         // The comparison is strict, so on a tie the first setting found in L, C1,
                         // C2 order is kept.
-                        if (qmin < swv)
+                        if (rfe < qmin)
                         {
-                            swv = qmin; qc1 = tc1; ql = tl; qc2 = tc2;
+                            qmin = rfe; qc1 = tc1; ql = tl; qc2 = tc2;
                         }
                     }
                 }
@@ -121,7 +121,7 @@ namespace DipolCalculator
             if (ql == 0) ql = 0.00001;
             // SWR = (1 + |r|)/(1 - |r|). For example, 0.2 gives 1.5. If nothing beat 1, this is
             // 2/0, which in double arithmetic is positive infinity.
-            return new double[4] { qc1, ql, qc2, ((1 + swv) / (1 - swv)) };
+            return new double[4] { qc1, ql, qc2, ((1 + qmin) / (1 - qmin)) };
         }
 
         /// <summary>

@@ -184,18 +184,18 @@ namespace DipolCalculator
         public static void fillKLM() // Hauptroutine in KLM
         {
             clearKLM();
-            double l,r;
-            double c, xl, g, li, vf, z, bj, va, rr2, xa;
+            double r,q;
+            double c, xl, g, li, vf, z, len, va, rr2, xa;
             foreach (CDevice cd in circ.Devices)
             {
                 switch (cd.Typ)
                 {
                     case "R":
-                        l = cd.Parameters[0].PValue;
+                        r = cd.Parameters[0].PValue;
                         // Zero values are replaced by 0.001 to avoid dividing by zero; that stamps
                         // a very large admittance.
-                        if (l == 0) l = 0.001f;
-                        g11 = 1 / l*1000;
+                        if (r == 0) r = 0.001f;
+                        g11 = 1 / r*1000;
                         addG2(cd.J, cd.K);
                         break;
                     case "X":
@@ -205,11 +205,11 @@ namespace DipolCalculator
                         addB2(cd.J, cd.K);
                         break;
                     case "Z":
-                        l = cd.Parameters[0].PValue;
-                        if (l == 0) l = 0.001f;
+                        r = cd.Parameters[0].PValue;
+                        if (r == 0) r = 0.001f;
                         xl = cd.Parameters[1].PValue;
-                        g = l * l + xl * xl;
-                        g11 = l / g*1000;
+                        g = r * r + xl * xl;
+                        g11 = r / g*1000;
                         addG2(cd.J, cd.K);
                         b11 = -xl / g*1000;
                         addB2(cd.J, cd.K);
@@ -218,26 +218,26 @@ namespace DipolCalculator
                         c = cd.Parameters[0].PValue;
                         b11 = F * c; //Blindleitwert aus KvF
                         addB2(cd.J, cd.K); // vergrößern
-                        r = cd.Parameters[1].PValue; //Güte
+                        q = cd.Parameters[1].PValue; //Güte
                         // A zero Q only shows a message; the capacitive susceptance is still added
                         // without loss.
-                        if (r == 0)
+                        if (q == 0)
                         {
                             MessageBox.Show("Eine Kapazität darf nicht die Güte Null haben!");
                         }
                         else //Wirkleitwert aus Güte berechnen
                         {
-                            g11=b11/r;
+                            g11=b11/q;
                             addG2(cd.J,cd.K); //Leitwert vergrößern
                         }
                         break;
                     case "L":
                         li = cd.Parameters[0].PValue;
                         xl = li * F;
-                        r = cd.Parameters[1].PValue; // Güte
+                        q = cd.Parameters[1].PValue; // Güte
                         // A zero Q shows a message and the inductor is left out of the network
                         // entirely.
-                        if (r == 0)
+                        if (q == 0)
                         {
                             MessageBox.Show("Eine Induktivität darf nicht die Güte Null haben!");
                         }
@@ -245,7 +245,7 @@ namespace DipolCalculator
                         {
                             // Series resistance from Q is xl/Q; the series R+jX is then inverted
                             // to a parallel conductance and susceptance.
-                            c = xl / r;
+                            c = xl / q;
                             g = c * c + xl * xl;
                             b11 = -xl / g;
                             addB2(cd.J, cd.K);
@@ -255,19 +255,19 @@ namespace DipolCalculator
                         break;
                     case "KK": // Kabel bzw. Balun werden hier behandelt
                         z = cd.Parameters[0].PValue;
-                        bj = cd.Parameters[1].PValue;
+                        len = cd.Parameters[1].PValue;
                         vf = cd.Parameters[2].PValue;
                         va = cd.Parameters[3].PValue;
-                        calcKabel(z, bj, vf, va);
+                        calcKabel(z, len, vf, va);
                         addG3(cd.J, cd.K, cd.L);
                         addB3(cd.J, cd.K, cd.L);
                         break;
                     case "BK":
                         z = cd.Parameters[0].PValue;
-                        bj = cd.Parameters[1].PValue;
+                        len = cd.Parameters[1].PValue;
                         vf = cd.Parameters[2].PValue;
                         va = cd.Parameters[3].PValue;
-                        calcKabel(z, bj, vf, va);
+                        calcKabel(z, len, vf, va);
                         addG4(cd.J, cd.K, cd.L, cd.M);
                         addB4(cd.J, cd.K, cd.L, cd.M);
                         break;

@@ -5,7 +5,7 @@ namespace DipolCalculator
     public class CMultResFinder
     {
         private IList<CResRow> _results;
-        private string dz=null;
+        private string _comment=null;
 
         public CMultResFinder()
         {
@@ -21,8 +21,8 @@ namespace DipolCalculator
 
         public  string Comment
         {
-            get { return dz; }
-            set { dz = value; }
+            get { return _comment; }
+            set { _comment = value; }
         }
     }
 }

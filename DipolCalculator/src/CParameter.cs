@@ -17,12 +17,12 @@ namespace DipolCalculator
             set { pValue = value; }
         }
 
-        private string dz;
+        private string comment;
 
         public string Comment
         {
-            get { return dz; }
-            set { dz = value; }
+            get { return comment; }
+            set { comment = value; }
         }
 
         
