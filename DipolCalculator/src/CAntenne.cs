@@ -206,7 +206,7 @@ namespace DipolCalculator
 
             // The reactances Xa1 to Xa11 are left at 0, so each slot starts as a purely resistive
             // 50 ohm load.
-            Ra1 = 50; Ra2 = 50; Ra3 = 50; Ra4 = 50; Ra5 = 50; Ra1 = 50; Ra6 = 50; Ra7 = 50; Ra8 = 50; Ra9 = 50; Ra10 = 50; Ra11 = 50;
+            Ra1 = 50; Ra2 = 50; Ra3 = 50; Ra4 = 50; Ra5 = 50; Ra6 = 50; Ra7 = 50; Ra8 = 50; Ra9 = 50; Ra10 = 50; Ra11 = 50;
 
             // The default enabled flags for the eleven frequency slots. Slots 3, 7, 9 and 11 start
             // switched off.

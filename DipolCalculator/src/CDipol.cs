@@ -55,11 +55,9 @@ namespace DipolCalculator
             // Convert.ToInt32 rounds to nearest, so a type of 19.6 becomes 20 and takes the
             // doubled branch.
             tp = Convert.ToInt32(_tp);
-            double vf = _f;
-            double ls = _ls;
             // Length in wavelengths, with 300 / f(MHz) as the wavelength in metres: 2 m at 100 MHz
             // gives 2 * 100 / 300 = 0.667.
-            lba = ls*vf/300.0;
+            lba = _ls*_f/300.0;
             ld = 0.0;
             // Up to 0.38 wavelengths the table is not used; types 10 and 20 are remapped to the
             // analytic types 11 and 21.
@@ -67,7 +65,7 @@ namespace DipolCalculator
             {
                 // ld feeds the logarithm in calcXsJanz and is only set here; _qs of zero gives an
                 // infinite ld.
-                ld = 500.0 * ls *Math.Sqrt(Math.PI/_qs);
+                ld = 500.0 * _ls *Math.Sqrt(Math.PI/_qs);
                 if (tp == 20) tp = 21;
                 if (tp == 10) tp = 11;
             }
@@ -94,7 +92,7 @@ namespace DipolCalculator
                     // If no interval contains lba (e.g. 0.38..0.40 or 1.05..1.05+), i stays 0 and
                     // the first segment is extrapolated.
                     int i = 0;
-                    for (int j = 0; j < nd - 1; j++) // шаг 13
+                    for (int j = 0; j < nd - 1; j++)
                         if (lba >= dip[j, 0] & lba <= dip[j + 1, 0])
                         {
                             i = j;
@@ -103,7 +101,7 @@ namespace DipolCalculator
                     // Linear interpolation between table rows i and i+1 for both resistance and
                     // reactance: lba 0.625 gives rs = 112.4 + (66.76 - 112.4) * 0.025 / 0.035 ≈
                     // 79.8.
-                    double x = lba - dip[i, 0]; // интерполяция шаг 14
+                    double x = lba - dip[i, 0]; // интерполяция
                     double y = dip[i + 1, 0] - dip[i, 0];
                     double z1 = dip[i, 1];
                     double z2 = dip[i + 1, 1];
@@ -189,7 +187,7 @@ namespace DipolCalculator
                     {1.0, 1951.0, 198.4},
                     {1.005,1987.0,	-22.98},
                     {1.05,	501.3,	-1029.0}
-                                }; // шаг 12
+                                };
 
         private static double rs = 50.0;
         private static double xs = 0.0;

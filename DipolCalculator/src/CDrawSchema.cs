@@ -65,7 +65,6 @@ namespace DipolCalculator
 					g.DrawString(txt,fn,br,465,15);
 				}
 			}
-			double len = ant.Length;
 			g.DrawString ("Ra+jXa", fn, br, 510, 130);
 			g.DrawString ("SWR", fn, br, 25, 130);
 			g.DrawString ("Re+jXe", fn, br, 150, 130);
@@ -124,7 +123,6 @@ namespace DipolCalculator
 			Brush br = new SolidBrush(Color.Black);
 			int y0 = 0;
 			int y = 10;
-			int dy = 90;
 			txt = txt+" ("+cfd.Name+")";
 			g.DrawString(txt,fn,br,x0+10,y0);
 			g.DrawString("Zw = "+cfd.Zw.ToString()+"Ω",fn,br,x0+10,y);
@@ -245,8 +243,6 @@ namespace DipolCalculator
 			// All helpers draw through the static g and ant fields, so these two assignments must
 			// come before any draw call; the class is not reentrant across concurrent calls.
 			g = _g;
-			Font fn = new Font("Arial",8);
-			Brush br = new SolidBrush(Color.Black);
             ant = _ant; // Holt das Antennenobject global zur Verfügung
 			// Holt sich die Kabelindices etc.
 
@@ -268,8 +264,6 @@ namespace DipolCalculator
 			drawBalun(cb);
 			drawFeeder (cf);
 			drawAK (ca);
-			fn.Dispose();
-			br.Dispose();
 		} // end drawCircuit
 
 		private static Graphics g = null;

@@ -98,10 +98,9 @@ namespace DipolCalculator
                 erg = 1.731646994703 - Math.Log(2) + 3 * Math.Log(n * Math.PI) + Ci(2 * n * Math.PI) - 4 * Ci(n * Math.PI);
             erg *= Z0;
             erg /= 4 * Math.PI;
-            double dn = Convert.ToDouble(n);
             // bz = n·pi/2, so sin² is 1 for odd n and 0 for even n, where the result becomes
             // infinite or NaN.
-            double bz = 2 * Math.PI * dn / 4;
+            double bz = 2 * Math.PI * n / 4;
             double nenner = Math.Sin(bz)*Math.Sin(bz);
             return erg/nenner;
         } // end getRsn
@@ -116,8 +115,7 @@ namespace DipolCalculator
 				erg = 4*Si(n * Math.PI) - Si(2 * n * Math.PI);
 			erg *= Z0;
 			erg /= 4 * Math.PI;
-			double dn = Convert.ToDouble(n);
-			double bz = 2 * Math.PI * dn / 4;
+			double bz = 2 * Math.PI * n / 4;
 			double nenner =Math.Sin(bz)*Math.Sin(bz);
 			return erg/nenner;
 		} // end getXsn

@@ -161,8 +161,8 @@ namespace DipolCalculator
             CBP1.setYParameter(ypara);
             double[] zE = CBP1.getZE(ra);//zE[2] nicht brauchen
             //bringing back to port 1
-            double z11 = zE[0];
-            double z12 = zE[1];
+            double re = zE[0];
+            double xe = zE[1];
             CCircuit c1 = new CCircuit();
             nk = 8;
             addRG(c1, zE[0],1,7);
@@ -174,12 +174,11 @@ namespace DipolCalculator
             addRA(c1, ra,5,6);
             ypara = CKLM1.Start(f, c1, nk);
             CBP1.setYParameter(ypara);
-            double v01 = ypara[0, 0];
 
             result[0] = zE[0];
             result[1] = zE[1];
             result[2] = CBP1.getVp(zE[0], ra);
-            result[3] = getSWR(rg, z11, z12);
+            result[3] = getSWR(rg, re, xe);
 
             return result;
         }
