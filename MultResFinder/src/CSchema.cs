@@ -29,20 +29,20 @@ namespace MultResFinder
         }
 
         /// <summary>
-        /// The reflection coefficient is (Rg - Z)/(Rg + Z) with Z = Re + jXe. Zrx is its magnitude,
+        /// The reflection coefficient is (Rg - Z)/(Rg + Z) with Z = Re + jXe. c is its magnitude,
         /// and SWR is (1+|r|)/(1-|r|). For example, Rg 50 and Z 100 give |r| = 1/3 and SWR 2. A
         /// full reflection divides by zero.
         /// </summary>
         private static double getSWR(double Rg, double Re, double Xe)
         {
-            double C5 = Rg - Re;
-            double C7 = Rg + Re;
-            double Ddr = C7 * C7 + Xe * Xe;
-            double Rxr = (C5 * C7 - Xe * Xe) / Ddr;
-            double Rip =  -(Xe * (C5 + C7)) / Ddr;
-            double Zrx = Math.Sqrt(Rxr * Rxr + Rip * Rip);
-            double Swr = (1 + Zrx) / (1 - Zrx);
-            return Swr;
+            double a = Rg - Re;
+            double b = Rg + Re;
+            double d = b * b + Xe * Xe;
+            double gr = (a * b - Xe * Xe) / d;
+            double bi =  -(Xe * (a + b)) / d;
+            double c = Math.Sqrt(gr * gr + bi * bi);
+            double swr = (1 + c) / (1 - c);
+            return swr;
         }
 
         private static void addKK(double f, CCircuit ct, CCableDat cab, int j, int k, int l) // Cable m node

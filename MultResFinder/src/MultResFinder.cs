@@ -923,7 +923,6 @@ namespace MultResFinder
         /// </summary>
         public static double getRs(double lbd, double h) // rezystancja promieniowania
         {
-            h = 1.0 * h;
             // bet is the free-space wavenumber 2π/λ. The constant VF is not applied here.
             double bet = 2.0 * Math.PI / lbd;
             // Every Si and Ci call here integrates up to 2·bet·h or 4·bet·h. Longer wires relative
@@ -941,7 +940,6 @@ namespace MultResFinder
         /// </summary>
         public static double getXs(double lbd, double h, double d) //Reaktancja
         {
-            h = 1.0 * h;
             d = d / 1000;
             double bet = 2.0 * Math.PI / lbd;
             // The log argument bet²·d²/(4·bet·h) reduces to bet·d²/(4h). It must stay positive, so
