@@ -95,7 +95,7 @@ namespace DipolCalculator
             if (n == 1 || n == 3 || n == 5 || n == 7 || n == 9)
                 erg = C + Math.Log(2 * n * Math.PI) - Ci(2 * n * Math.PI);
             else if (n == 2 || n == 4 || n == 6 || n == 8 || n == 10)
-                erg = 1.731646994703 - Math.Log(2) + 3 * Math.Log(n * Math.PI) + Ci(2 * n * Math.PI) - 4 * Ci(n * Math.PI);
+                erg = 3 * C - Math.Log(2) + 3 * Math.Log(n * Math.PI) + Ci(2 * n * Math.PI) - 4 * Ci(n * Math.PI);
             erg *= Z0;
             erg /= 4 * Math.PI;
             // bz = n·pi/2, so sin² is 1 for odd n and 0 for even n, where the result becomes
